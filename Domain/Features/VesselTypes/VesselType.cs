@@ -1,0 +1,7 @@
+namespace Domain.Features.VesselTypes;
+
+public class VesselType
+{
+    public int Id { get; set; }
+    public string Name { get; set; }
+}
