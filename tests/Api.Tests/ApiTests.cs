@@ -112,6 +112,16 @@ public sealed class ApiTests : IDisposable
     }
 
     [Fact]
+    public async Task UpdateOfUnknownRateOrSettingIsRefusedAndWritesNothing()
+    {
+        var rate = await _client.PutAsJsonAsync("/exchange-rates", new { id = 9, valueDate = Day(0), rate = 1.3m });
+        var setting = await _client.PutAsJsonAsync("/settings", new { id = 9, cabotageFeeInPercentage = 2.5m, dailyRate = 1m });
+
+        Assert.Equal((HttpStatusCode.BadRequest, HttpStatusCode.BadRequest), (rate.StatusCode, setting.StatusCode));
+        Use(db => Assert.Equal((0, 0m), (db.ExchangeRates.Count(), Assert.Single(db.Settings).DailyRate)));
+    }
+
+    [Fact]
     public async Task SettingsAreReadAndUpdated()
     {
         Assert.Equal(1, (await GetAsync("/settings")).GetProperty("id").GetInt32());

@@ -26,9 +26,10 @@ internal sealed class UpdateExchangeRateCommandHandler : ICommandHandler<UpdateE
         // The entity is built from the command rather than loaded, so all its values come from the
         // caller.
         var exchangeRate = ExchangeRate.Create(command.Id, command.ValueDate, command.Rate);
-        // The Result of UpdateAsync is discarded, so the handler saves and reports success even if
-        // the service reports an error.
-        await _exchangeRateService.UpdateAsync(exchangeRate, cancellationToken);
+        var result = await _exchangeRateService.UpdateAsync(exchangeRate, cancellationToken);
+        if (result.HasError)
+            return result;
+
         await _unitOfWork.SaveChangesAsync(cancellationToken);
 
         return Result.Success();

@@ -21,9 +21,11 @@ internal sealed class UpdateSettingsCommandHandler : ICommandHandler<UpdateSetti
     public async ValueTask<Result> HandleAsync(UpdateSettingsCommand command, CancellationToken cancellationToken)
     {
         var setting = Setting.Create(command.Id, command.CabotageFeeInPercentage, command.DailyRate);
-        await _settingService.UpdateAsync(setting, cancellationToken);
-        // Nothing is stored until this save; the service's Result from UpdateAsync is not checked,
-        // so success is always reported.
+        var result = await _settingService.UpdateAsync(setting, cancellationToken);
+        if (result.HasError)
+            return result;
+
+        // Nothing is stored until this save.
         await _unitOfWork.SaveChangesAsync(cancellationToken);
         return Result.Success();
     }
