@@ -59,10 +59,10 @@ public sealed class ApiTests : IDisposable
 
     private static string Day(int days) => DateTime.Today.AddDays(days).ToString("yyyy-MM-dd");
 
-    private static object Transaction(int vesselId, int companyId, string invoiceNumber = "INV-1", int id = 1) => new
+    private static object Transaction(int vesselId, int companyId, string invoiceNumber = "INV-1", int id = 1, decimal dailyRate = 12000m) => new
     {
         id, invoiceNumber, vesselId, companyId, timeCharter = "TC", placeOfDelivery = "Rotterdam", placeOfRedelivery = "Piraeus",
-        dateOfDelivery = Day(0), durationOfContractInDays = 30, dailyRate = 12000m, createdBy = 1, modifiedBy = 2
+        dateOfDelivery = Day(0), durationOfContractInDays = 30, dailyRate, createdBy = 1, modifiedBy = 2
     };
 
     [Theory]
@@ -135,12 +135,13 @@ public sealed class ApiTests : IDisposable
     public async Task TransactionIsAddedThenUpdated()
     {
         Assert.Equal(HttpStatusCode.OK, (await _client.PostAsJsonAsync("/transactions", Transaction(1, 1))).StatusCode);
-        Assert.Equal(HttpStatusCode.OK, (await _client.PutAsJsonAsync("/transactions", Transaction(2, 2, "INV-2"))).StatusCode);
+        Use(db => Assert.Equal(12000m, Assert.Single(db.Transactions).DailyRate));
+        Assert.Equal(HttpStatusCode.OK, (await _client.PutAsJsonAsync("/transactions", Transaction(2, 2, "INV-2", dailyRate: 13500m))).StatusCode);
 
         Use(db =>
         {
             var transaction = Assert.Single(db.Transactions);
-            Assert.Equal(("INV-2", 2, 2, 1, 2), (transaction.InvoiceNumber, transaction.VesselId, transaction.CompanyId, transaction.CreatedBy, transaction.ModifiedBy));
+            Assert.Equal(("INV-2", 2, 2, 13500m, 1, 2), (transaction.InvoiceNumber, transaction.VesselId, transaction.CompanyId, transaction.DailyRate, transaction.CreatedBy, transaction.ModifiedBy));
         });
     }
 

@@ -15,6 +15,7 @@ public class Transaction
     public DateTime DateOfDelivery { get; set; }
     public DateTime? DateOfReDelivery { get; set; }
     public int DurationOfContractInDays { get; set; }
+    public decimal DailyRate { get; set; }
     public int CreatedBy { get; set; }
     public int? ModifiedBy { get; set; }
 }

@@ -18,11 +18,11 @@ public sealed class TransactionService
     }
 
     public async Task<Result> AddAsync(string invoiceNumber, int vesselId, int companyId, string timeCharter, string placeOfDelivery, string placeOfRedelivery,
-        DateTime dateOfDelivery, DateTime? dateOfReDelivery, int durationOfContractInDays, int createdBy, CancellationToken cancellationToken)
+        DateTime dateOfDelivery, DateTime? dateOfReDelivery, int durationOfContractInDays, decimal dailyRate, int createdBy, CancellationToken cancellationToken)
     {
         var transaction = new Transaction { CreatedBy = createdBy };
         var result = await SetValuesAsync(transaction, invoiceNumber, vesselId, companyId, timeCharter, placeOfDelivery, placeOfRedelivery,
-            dateOfDelivery, dateOfReDelivery, durationOfContractInDays, cancellationToken);
+            dateOfDelivery, dateOfReDelivery, durationOfContractInDays, dailyRate, cancellationToken);
 
         if (result.IsSuccess) await _unitOfWork.Transactions.AddAsync(transaction, cancellationToken);
 
@@ -30,13 +30,13 @@ public sealed class TransactionService
     }
 
     public async Task<Result> UpdateAsync(int id, string invoiceNumber, int vesselId, int companyId, string timeCharter, string placeOfDelivery, string placeOfRedelivery,
-        DateTime dateOfDelivery, DateTime? dateOfReDelivery, int durationOfContractInDays, int modifiedBy, CancellationToken cancellationToken)
+        DateTime dateOfDelivery, DateTime? dateOfReDelivery, int durationOfContractInDays, decimal dailyRate, int modifiedBy, CancellationToken cancellationToken)
     {
         var transaction = await _unitOfWork.Transactions.FindAsync([id], cancellationToken);
         if (transaction is null) return Result.Failure($"No transaction has Id {id}.");
 
         var result = await SetValuesAsync(transaction, invoiceNumber, vesselId, companyId, timeCharter, placeOfDelivery, placeOfRedelivery,
-            dateOfDelivery, dateOfReDelivery, durationOfContractInDays, cancellationToken);
+            dateOfDelivery, dateOfReDelivery, durationOfContractInDays, dailyRate, cancellationToken);
 
         if (result.IsSuccess) transaction.ModifiedBy = modifiedBy;
 
@@ -47,7 +47,7 @@ public sealed class TransactionService
     /// Checks that the vessel and the company exist, then copies the values onto the transaction.
     /// </summary>
     private async Task<Result> SetValuesAsync(Transaction transaction, string invoiceNumber, int vesselId, int companyId, string timeCharter, string placeOfDelivery,
-        string placeOfRedelivery, DateTime dateOfDelivery, DateTime? dateOfReDelivery, int durationOfContractInDays, CancellationToken cancellationToken)
+        string placeOfRedelivery, DateTime dateOfDelivery, DateTime? dateOfReDelivery, int durationOfContractInDays, decimal dailyRate, CancellationToken cancellationToken)
     {
         if (!await _unitOfWork.Vessels.AnyAsync(v => v.Id == vesselId, cancellationToken))
             return Result.Failure($"No vessel has Id {vesselId}.");
@@ -63,6 +63,7 @@ public sealed class TransactionService
         transaction.DateOfDelivery = dateOfDelivery;
         transaction.DateOfReDelivery = dateOfReDelivery;
         transaction.DurationOfContractInDays = durationOfContractInDays;
+        transaction.DailyRate = dailyRate;
         return Result.Success();
     }
 }

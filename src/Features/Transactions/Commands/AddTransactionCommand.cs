@@ -37,7 +37,7 @@ namespace Application.Features.Transactions.Commands
             try
             {
                 var result = await _transactionService.AddAsync(command.InvoiceNumber, command.VesselId, command.CompanyId, command.TimeCharter, command.PlaceOfDelivery, command.PlaceOfRedelivery, command.DateOfDelivery,
-                    command.DateOfReDelivery, command.DurationOfContractInDays, command.CreatedBy, cancellationToken);
+                    command.DateOfReDelivery, command.DurationOfContractInDays, command.DailyRate, command.CreatedBy, cancellationToken);
                 
                 // Changes are saved only when the service reports success, so this handler never
                 // saves anything for a failed result.

@@ -37,7 +37,7 @@ namespace Application.Features.Transactions.Commands
             try
             {
                 var result = await _transactionService.UpdateAsync(command.Id, command.InvoiceNumber, command.VesselId, command.CompanyId, command.TimeCharter, command.PlaceOfDelivery, command.PlaceOfRedelivery,
-                    command.DateOfDelivery, command.DateOfReDelivery, command.DurationOfContractInDays, command.ModifiedBy, cancellationToken);
+                    command.DateOfDelivery, command.DateOfReDelivery, command.DurationOfContractInDays, command.DailyRate, command.ModifiedBy, cancellationToken);
 
                 // The save runs only after the update succeeds, so a failed update never commits
                 // pending changes from this handler.
